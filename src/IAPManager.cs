@@ -42,6 +42,19 @@ public class IAPManager : IStoreListener
 
 	private OnBuyDone mOnBuyDone;
 
+	public static void Init()
+	{
+		mInstance = new IAPManager();
+		mInstance.mSerial = PlayerPrefs.GetInt("Serial_ID", 0);
+
+		ConfigurationBuilder aBuilder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+		foreach (string aItem in mIAPItems)
+		{
+			aBuilder.AddProduct(aItem, ProductType.NonConsumable);
+		}
+		UnityPurchasing.Initialize(mInstance, aBuilder);
+	}
+
 	public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
 	{
 		mController = controller;

@@ -23,6 +23,8 @@ public class IAPTester : MonoBehaviour
 			aDropdown.options.Add(aOption);
 		}
 		aDropdown.RefreshShownValue();
+		aDropdown.onValueChanged.AddListener(OnValueChanged_IAPItem);
+		BuyButton.GetComponent<Button>().onClick.AddListener(OnClick_Buy);
 		mActualIAPItem = 0;
 
 		mTime = 1.0f;
@@ -58,6 +60,11 @@ public class IAPTester : MonoBehaviour
 	public void OnValueChanged_IAPItem(int aValue)
 	{
 		mActualIAPItem = aValue;
+	}
+
+	public void OnClick_Buy()
+	{
+		IAPManager.Buy((IAPManager.PackNames)mActualIAPItem, OnBuyDone);
 	}
 
 	//GET FEEDBACK IN ON BUYDONE

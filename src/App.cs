@@ -1,0 +1,4 @@
+public class App 
+{
+	public bool mGameOver;
+}

@@ -1,0 +1,4 @@
+// The layer a blade is drawn on.
+public class RenderLayer 
+{
+}

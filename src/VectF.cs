@@ -1,0 +1,11 @@
+public struct VectF 
+{
+	public float mX;
+	public float mY;
+
+	public VectF(float aX, float aY)
+	{
+		mX = aX;
+		mY = aY;
+	}
+}
