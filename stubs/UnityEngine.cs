@@ -150,7 +150,7 @@ namespace UnityEngine
 
 		private static List<MonoBehaviour> Active()
 		{
-			return mObjects.ToList().Where(aObject => aObject.activeSelf).SelectMany(aObject => aObject.Behaviours).ToList();
+			return mObjects.Where(aObject => aObject.activeSelf).SelectMany(aObject => aObject.Behaviours).ToList();
 		}
 	}
 
