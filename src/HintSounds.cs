@@ -31,7 +31,7 @@ public class HintSounds : MonoBehaviour
 	public static HintSounds SP;
 
 	private float volume;
-	private int nextSoundPiority = -1;
+	private int nextSoundPriority = -1;
 
 	private AudioClip[][] sounds;
 	private int[] preloadedSound;
@@ -160,21 +160,21 @@ public class HintSounds : MonoBehaviour
 
         if (type == HintType.WinCondition)
         {
-            int aAttepms = PlayerPrefs.GetInt("sAttempts" + MainUI.mLastStageName, 0);
-            if (aAttepms == 0)
+            int aAttempts = PlayerPrefs.GetInt("sAttempts" + MainUI.mLastStageName, 0);
+            if (aAttempts == 0)
             {
-                aAttepms = 0;
+                aAttempts = 0;
             }
-            else if (aAttepms < 3)
+            else if (aAttempts < 3)
             {
-                aAttepms = 10; 
+                aAttempts = 10; 
             }
             else
             {
-                aAttepms = 20;                
+                aAttempts = 20;                
             }
                 
-            ndx = aAttepms + UnityEngine.Random.Range(0, 9);
+            ndx = aAttempts + UnityEngine.Random.Range(0, 9);
         }
         else if (IsRandomSound(type))
         {
@@ -232,7 +232,7 @@ public class HintSounds : MonoBehaviour
 
 	public void PlaySound(HintType type)
 	{
-		int piority = 0;
+		int priority = 0;
 		AudioClip s = null;
 		switch (type)
 		{
@@ -248,7 +248,7 @@ public class HintSounds : MonoBehaviour
 				if (hintCounter == 0)
 				{
 					s = GetPreloadSound(type);
-					piority = 1;
+					priority = 1;
 					hintCounter++;
 				}
 				else
@@ -302,7 +302,7 @@ public class HintSounds : MonoBehaviour
 
 		if (s != null)
 		{
-			SoundPlayer(s, piority, type);
+			SoundPlayer(s, priority, type);
 		}
 	}
 
@@ -326,7 +326,7 @@ public class HintSounds : MonoBehaviour
 		{
 			StopCoroutine(waitingSound);
 		}
-		nextSoundPiority = -1;
+		nextSoundPriority = -1;
 
         if (fadeOut != null) StopCoroutine(fadeOut);
 
@@ -345,9 +345,9 @@ public class HintSounds : MonoBehaviour
 		MainUI.mLastStageName = tmp;
 	}
 
-	public void SoundPlayer(AudioClip clip, int piority, HintType type)
+	public void SoundPlayer(AudioClip clip, int priority, HintType type)
 	{
-		if (clip != null && piority > nextSoundPiority)
+		if (clip != null && priority > nextSoundPriority)
 		{
 			Debug.Log("Play Hint Type: " + type + "  Sound Name: " + clip.name);
 			if (waitingSound != null)
@@ -357,13 +357,13 @@ public class HintSounds : MonoBehaviour
 
             if (fadeOut != null) StopCoroutine(fadeOut);
 
-            nextSoundPiority = piority;
-			waitingSound = WaitingSound(clip, piority, type);
+            nextSoundPriority = priority;
+			waitingSound = WaitingSound(clip, priority, type);
 			StartCoroutine(waitingSound);
 		}
 	}
 
-	IEnumerator WaitingSound(AudioClip clip, int piority, HintType type)
+	IEnumerator WaitingSound(AudioClip clip, int priority, HintType type)
 	{
 		float delayBetweenSounds = 0;
 		// Waiting to finish the other voices
@@ -400,7 +400,7 @@ public class HintSounds : MonoBehaviour
 		}
 
 		preloadedSound[(int)type] = -1;
-        nextSoundPiority = -1;
+        nextSoundPriority = -1;
 
         aVictimStoriesCountDown = 0;
         aReplayCommentCountDown = 0;
@@ -417,7 +417,7 @@ public class HintSounds : MonoBehaviour
 		{
 			StopCoroutine(waitingSound);
 		}
-		nextSoundPiority = -1;
+		nextSoundPriority = -1;
 
         if (fadeOut != null) StopCoroutine(fadeOut);
 
@@ -457,13 +457,13 @@ public class HintSounds : MonoBehaviour
 	{
 		string levelName = MainUI.mLastStageName;
 		int ndx = (int)type;
-		int prefixLenght = 0;
+		int prefixLength = 0;
 		if (type == HintType.ISeeWhatYouSee)
 		{
-			prefixLenght = aISeeWhatYouSeePrefix.Length;
+			prefixLength = aISeeWhatYouSeePrefix.Length;
 			for (int i = 0; i < sounds[ndx].Length; i++)
 			{
-				if (sounds[ndx][i].name.Substring(prefixLenght) == levelName)
+				if (sounds[ndx][i].name.Substring(prefixLength) == levelName)
 				{
 					return i;
 				}
