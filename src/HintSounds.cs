@@ -35,21 +35,21 @@ public class HintSounds : MonoBehaviour
 
 	private AudioClip[][] sounds;
 	private int[] preloadedSound;
-	private string aHintsPrefix = "VOX_Dexter_HarryMorgan_Hint_";
-	private string aISeeWhatYouSeePrefix = "VOX_Dexter_HarryMorgan_iSee_";
+	private string hintsPrefix = "VOX_Dexter_HarryMorgan_Hint_";
+	private string iSeeWhatYouSeePrefix = "VOX_Dexter_HarryMorgan_iSee_";
 	private AudioSource source;
 	private IEnumerator waitingSound;
     private IEnumerator soundEnd;
     private IEnumerator fadeOut;
 
-    private float aVictimStoriesCountDown;
-    private float aVictimStoriesCountDownLimit;
+    private float victimStoriesCountDown;
+    private float victimStoriesCountDownLimit;
 
-    private int aDropThemAllCount;
-    private int aFiveTriesCount;
+    private int dropThemAllCount;
+    private int fiveTriesCount;
 
-    private float aReplayCommentCountDown;
-    private float aReplayCommentCountDownLimit;
+    private float replayCommentCountDown;
+    private float replayCommentCountDownLimit;
 
 	private void Awake()
 	{
@@ -70,8 +70,8 @@ public class HintSounds : MonoBehaviour
     {
         Game.mGame.StageFinished += OnStageDone;
 
-        aVictimStoriesCountDownLimit = Random.Range(6f, 15f);
-        aReplayCommentCountDownLimit = Random.Range(3f, 10f);
+        victimStoriesCountDownLimit = Random.Range(6f, 15f);
+        replayCommentCountDownLimit = Random.Range(3f, 10f);
     }
 
     void OnApplicationPause(bool aPause)
@@ -88,17 +88,17 @@ public class HintSounds : MonoBehaviour
         {
             if (!Game.mGame.mGameRecorder.IsPlayBack())
             {
-                aVictimStoriesCountDown += Time.deltaTime;
-                if (aVictimStoriesCountDown > aVictimStoriesCountDownLimit)
+                victimStoriesCountDown += Time.deltaTime;
+                if (victimStoriesCountDown > victimStoriesCountDownLimit)
                 {
                     PlaySound(HintType.VictimStories);
                 }
             }
             else
             {
-                aReplayCommentCountDown += Time.deltaTime;
+                replayCommentCountDown += Time.deltaTime;
 
-                if (aReplayCommentCountDown > aReplayCommentCountDownLimit)
+                if (replayCommentCountDown > replayCommentCountDownLimit)
                 {
                     PlaySound(HintType.ReplayComment);
                 }
@@ -119,7 +119,7 @@ public class HintSounds : MonoBehaviour
 
     private void OnStageDone(bool solved)
     {
-        aDropThemAllCount = 0;
+        dropThemAllCount = 0;
         StartWinCondition(solved);
     }
 
@@ -127,8 +127,8 @@ public class HintSounds : MonoBehaviour
     {
         if (MainUI.mAnalyticsLastStageName != MainUI.mLastStageName)
         {
-            aFiveTriesCount = 0;
-            aVictimStoriesCountDownLimit = Random.Range(8f, 20f);
+            fiveTriesCount = 0;
+            victimStoriesCountDownLimit = Random.Range(8f, 20f);
         }
         
         PreloadSound(HintType.WinCondition);
@@ -146,7 +146,7 @@ public class HintSounds : MonoBehaviour
             
         }
 
-        if (aFiveTriesCount > 4)
+        if (fiveTriesCount > 4)
         {
             PreloadSound(HintType.FiveTries);
         }
@@ -238,8 +238,8 @@ public class HintSounds : MonoBehaviour
 		{
             case HintType.VictimStories:
                 
-                aVictimStoriesCountDown = 0;
-                aVictimStoriesCountDownLimit = Random.Range(340f, 1000f);
+                victimStoriesCountDown = 0;
+                victimStoriesCountDownLimit = Random.Range(340f, 1000f);
                 s = GetPreloadSound(type);
                 
                 break;
@@ -271,24 +271,24 @@ public class HintSounds : MonoBehaviour
 				}
 				break;
 			case HintType.DropThemAll:
-				aDropThemAllCount++;
-				if (aDropThemAllCount > 1)
+				dropThemAllCount++;
+				if (dropThemAllCount > 1)
 				{
-					aDropThemAllCount = 0;
+					dropThemAllCount = 0;
 					s = GetPreloadSound(type);
 				}
 				break;
 			case HintType.FiveTries:
-				aFiveTriesCount++;
-				if (aFiveTriesCount > 4)
+				fiveTriesCount++;
+				if (fiveTriesCount > 4)
 				{
-					aFiveTriesCount = 0;
+					fiveTriesCount = 0;
 					s = GetPreloadSound(type);
 				}
 				break;
 			case HintType.ReplayComment:
-                aReplayCommentCountDown = 0;
-                aReplayCommentCountDownLimit = Random.Range(6f, 20f);
+                replayCommentCountDown = 0;
+                replayCommentCountDownLimit = Random.Range(6f, 20f);
 				s = GetPreloadSound(type);
 				break;
 			case HintType.WinCondition:
@@ -332,7 +332,7 @@ public class HintSounds : MonoBehaviour
 
 		source.Stop();
 
-		string tmp = MainUI.mLastStageName; 
+		string previousStageName = MainUI.mLastStageName; 
 		MainUI.mLastStageName = lvlName;
 
 		PreloadSound(HintType.Hints);
@@ -342,7 +342,7 @@ public class HintSounds : MonoBehaviour
 			SoundPlayer(sounds[(int)HintType.Hints][preloadedSound[(int)HintType.Hints]], (int)HintType.Hints, HintType.Hints);
 		}
 
-		MainUI.mLastStageName = tmp;
+		MainUI.mLastStageName = previousStageName;
 	}
 
 	public void SoundPlayer(AudioClip clip, int priority, HintType type)
@@ -402,8 +402,8 @@ public class HintSounds : MonoBehaviour
 		preloadedSound[(int)type] = -1;
         nextSoundPriority = -1;
 
-        aVictimStoriesCountDown = 0;
-        aReplayCommentCountDown = 0;
+        victimStoriesCountDown = 0;
+        replayCommentCountDown = 0;
 
         if (!clip.preloadAudioData)
 		{
@@ -460,7 +460,7 @@ public class HintSounds : MonoBehaviour
 		int prefixLength = 0;
 		if (type == HintType.ISeeWhatYouSee)
 		{
-			prefixLength = aISeeWhatYouSeePrefix.Length;
+			prefixLength = iSeeWhatYouSeePrefix.Length;
 			for (int i = 0; i < sounds[ndx].Length; i++)
 			{
 				if (sounds[ndx][i].name.Substring(prefixLength) == levelName)
