@@ -87,12 +87,12 @@ public class IAPManager : IStoreListener
 		return PurchaseProcessingResult.Complete;
 	}
 
-	public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+	public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)
 	{
-		Debug.LogError("OnPurchaseFailed: " + i + "     " + p);
+		Debug.LogError("OnPurchaseFailed: " + product + "     " + reason);
 		if (mOnBuyDone != null)
 		{
-			mOnBuyDone(false, p.ToString());
+			mOnBuyDone(false, reason.ToString());
 		}
 	}
 
